@@ -1,3 +1,4 @@
+using GLib;
 using Pango.Internal;
 
 namespace Pango

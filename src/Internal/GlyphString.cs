@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using GObject;
+using GLib;
 
 #pragma warning disable 1591
 

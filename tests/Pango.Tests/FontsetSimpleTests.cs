@@ -1,0 +1,24 @@
+using GObject.Internal;
+using Stubs;
+
+namespace Pango.Tests;
+
+public class FontsetSimpleTests
+{
+    [Fact]
+    public void AppendsFontsAndCountsThem()
+    {
+        var fontset = FontsetSimple.New(new Language(new Internal.LanguageUnownedHandle(FontBackend.Language("en"))));
+        fontset.Append(InstanceWrapper.WrapHandle<Font>(FontBackend.LoadFont("DejaVu Sans 12"), true));
+        fontset.Append(InstanceWrapper.WrapHandle<Font>(FontBackend.LoadFont("DejaVu Serif 10"), true));
+
+        Assert.Equal(2, fontset.Size());
+    }
+
+    [Fact]
+    public void PropertyAndLegacyConstructorsGiveEmptyFontsets()
+    {
+        Assert.Equal(0, FontsetSimple.NewWithProperties([]).Size());
+        Assert.Equal(0, new FontsetSimple().Size());
+    }
+}
