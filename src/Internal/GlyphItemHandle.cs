@@ -297,8 +297,9 @@ namespace Pango.Internal {
 			var ptr = mem;
 
 			for (var i = 0; i < data.Length; i++) {
-				// The managed wrapper object itself is marshalled into each slot.
-				Marshal.StructureToPtr<Pango.GlyphItem>(data[i], ptr, false);
+				// Each element's native record is read through its handle and copied into the slot;
+				// the block shares the records' pointers and frees none of them.
+				Marshal.StructureToPtr<GlyphItemData>(Marshal.PtrToStructure<GlyphItemData>(data[i].Handle.DangerousGetHandle ()), ptr, false);
 				ptr = ptr + structureSize;
 			}
 

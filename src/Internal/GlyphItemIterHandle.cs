@@ -262,7 +262,9 @@ namespace Pango.Internal {
 		
 		protected override bool ReleaseHandle ()
 		{
-			GObject.Internal.Functions.BoxedFree(GlyphItemIter.GetGType(), handle);
+			// GLib Malloc memory goes back to GLib Free: Pango's iterator free hands it to the
+			// slice allocator, which never gave it out.
+			GLib.Functions.Free(handle);
 			return true;
 		}
 	}
@@ -342,8 +344,9 @@ namespace Pango.Internal {
 			var ptr = mem;
 
 			for (var i = 0; i < data.Length; i++) {
-				// The managed wrapper object is marshalled into each slot.
-				Marshal.StructureToPtr<Pango.GlyphItemIter>(data[i], ptr, false);
+				// Each element's native record is read through its handle and copied into the slot;
+				// the block shares the records' pointers and frees none of them.
+				Marshal.StructureToPtr<GlyphItemIterData>(Marshal.PtrToStructure<GlyphItemIterData>(data[i].Handle.DangerousGetHandle ()), ptr, false);
 				ptr = ptr + structureSize;
 			}
 

@@ -22,4 +22,41 @@ internal static class Native
             runs.Add(Marshal.ReadIntPtr(cell));
         return runs;
     }
+
+    public static int ItemLength(IntPtr glyphItem) => Marshal.ReadInt32(Marshal.PtrToStructure<GlyphItemData>(glyphItem).Item, 4);
+
+    /// <summary>The analysis inside the glyph item's PangoItem (offset, length, num_chars, analysis).</summary>
+    public static AnalysisUnownedHandle Analysis(IntPtr glyphItem) => new(Marshal.PtrToStructure<GlyphItemData>(glyphItem).Item + 16);
+
+    /// <summary>The layout's log attributes, one more than its characters; the layout owns them.</summary>
+    public static IntPtr LogAttrs(Layout layout) => pango_layout_get_log_attrs_readonly(layout.Handle.DangerousGetHandle(), out _);
+
+    /// <summary>A foreground colour attribute over bytes start to end; the caller owns it.</summary>
+    public static IntPtr Foreground(uint start, uint end)
+    {
+        var attribute = pango_attr_foreground_new(65535, 0, 0);
+        Marshal.WriteInt32(attribute, IntPtr.Size, (int)start);
+        Marshal.WriteInt32(attribute, IntPtr.Size + 4, (int)end);
+        return attribute;
+    }
+
+    /// <summary>An attribute list holding one foreground attribute; it is never freed.</summary>
+    public static AttrListUnownedHandle AttrList(uint start, uint end)
+    {
+        var list = pango_attr_list_new();
+        pango_attr_list_insert(list, Foreground(start, end));
+        return new AttrListUnownedHandle(list);
+    }
+
+    [DllImport("libpango-1.0.so.0")]
+    private static extern IntPtr pango_layout_get_log_attrs_readonly(IntPtr layout, out int count);
+
+    [DllImport("libpango-1.0.so.0")]
+    private static extern IntPtr pango_attr_foreground_new(ushort red, ushort green, ushort blue);
+
+    [DllImport("libpango-1.0.so.0")]
+    private static extern IntPtr pango_attr_list_new();
+
+    [DllImport("libpango-1.0.so.0")]
+    private static extern void pango_attr_list_insert(IntPtr list, IntPtr attribute);
 }
