@@ -111,7 +111,7 @@ namespace Stubs
 
 		public RecordingRenderer()
 		{
-			Handle = g_object_new_with_properties(Type, 0, IntPtr.Zero, IntPtr.Zero);
+			Handle = global::GObject.Internal.Object.NewWithProperties((global::GObject.Type)Type, []);
 			lock (Live)
 				Live[Handle] = this;
 		}
@@ -169,8 +169,5 @@ namespace Stubs
 
 		[DllImport(GObject)]
 		private static extern nuint g_type_register_static_simple(nuint parent, string name, uint classSize, ClassInitFunc classInit, uint instanceSize, IntPtr instanceInit, int flags);
-
-		[DllImport(GObject)]
-		private static extern IntPtr g_object_new_with_properties(nuint type, uint nProperties, IntPtr names, IntPtr values);
 	}
 }

@@ -1,4 +1,3 @@
-using GObject.Internal;
 using Stubs;
 
 namespace Pango.Tests;
@@ -9,8 +8,8 @@ public class FontsetSimpleTests
     public void AppendsFontsAndCountsThem()
     {
         var fontset = FontsetSimple.New(new Language(new Internal.LanguageUnownedHandle(FontBackend.Language("en"))));
-        fontset.Append(InstanceWrapper.WrapHandle<Font>(FontBackend.LoadFont("DejaVu Sans 12"), true));
-        fontset.Append(InstanceWrapper.WrapHandle<Font>(FontBackend.LoadFont("DejaVu Serif 10"), true));
+        fontset.Append(Native.LoadFont("DejaVu Sans 12"));
+        fontset.Append(Native.LoadFont("DejaVu Serif 10"));
 
         Assert.Equal(2, fontset.Size());
     }

@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using GLib.Internal;
 using Pango.Internal;
 
@@ -85,10 +84,9 @@ public class GlyphTests
         Assert.Equal((6, 5), (Native.ItemLength(before.DangerousGetHandle()), Native.ItemLength(copy.DangerousGetHandle())));
 
         using var pieces = Internal.GlyphItem.ApplyAttrs(item.Handle.UnownedCopy(), text, Native.AttrList(0, 5));
-        var count = 0;
-        for (var cell = pieces.DangerousGetHandle(); cell != IntPtr.Zero; cell = Marshal.ReadIntPtr(cell, IntPtr.Size), count++)
-            new GlyphItemOwnedHandle(Marshal.ReadIntPtr(cell)).Dispose();
-        Assert.Equal(2, count);
+        var elements = Native.Elements(pieces.DangerousGetHandle());
+        elements.ForEach(piece => new GlyphItemOwnedHandle(piece).Dispose());
+        Assert.Equal(2, elements.Count);
 
         var spaced = item.Handle.OwnedCopy();
         var width = Width(spaced.GetGlyphs());

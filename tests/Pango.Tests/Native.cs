@@ -15,12 +15,15 @@ internal static class Native
     public static IntPtr Line(Layout layout, int index = 0) => FontBackend.LayoutLine(layout.Handle.DangerousGetHandle(), index);
 
     /// <summary>The glyph items (runs) of a line, in order; the line owns them.</summary>
-    public static List<IntPtr> Runs(IntPtr line)
+    public static List<IntPtr> Runs(IntPtr line) => Elements(Marshal.PtrToStructure<LayoutLineData>(line).Runs);
+
+    /// <summary>The data pointers of a GSList's cells (data, next), in order.</summary>
+    public static List<IntPtr> Elements(IntPtr list)
     {
-        var runs = new List<IntPtr>();
-        for (var cell = Marshal.PtrToStructure<LayoutLineData>(line).Runs; cell != IntPtr.Zero; cell = Marshal.ReadIntPtr(cell, IntPtr.Size))
-            runs.Add(Marshal.ReadIntPtr(cell));
-        return runs;
+        var elements = new List<IntPtr>();
+        for (var cell = list; cell != IntPtr.Zero; cell = Marshal.ReadIntPtr(cell, IntPtr.Size))
+            elements.Add(Marshal.ReadIntPtr(cell));
+        return elements;
     }
 
     public static int ItemLength(IntPtr glyphItem) => Marshal.ReadInt32(Marshal.PtrToStructure<GlyphItemData>(glyphItem).Item, 4);
