@@ -215,7 +215,9 @@ namespace Pango.Internal {
 		
 		protected override bool ReleaseHandle ()
 		{
-			GObject.Internal.Functions.BoxedFree(GlyphItem.GetGType(), handle);
+			// GLib Malloc memory goes back to GLib Free: Pango's glyph item free hands it to the
+			// slice allocator, which never gave it out.
+			GLib.Functions.Free(handle);
 			return true;
 		}
 	}

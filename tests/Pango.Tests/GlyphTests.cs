@@ -96,6 +96,10 @@ public class GlyphTests
         var widths = new int[Text.Length];
         Internal.GlyphItem.GetLogicalWidths(item.Handle, text, ref widths[0]);
         Assert.Equal(Width(item.Handle.GetGlyphs()), widths.Sum());
+
+        using var managed = GlyphItemManagedHandle.Create();
+        managed.SetYOffset(9);
+        Assert.Equal(9, managed.GetYOffset());
     }
 
     [Fact]
