@@ -51,7 +51,7 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     {
         // A zero pointer yields null; any other pointer always yields a wrapper, as the
         // NotNullIfNotNull attribute states.
-        return GObject.Internal.InstanceWrapper.WrapHandle<Pango.Renderer>(ptr, ownsHandle);
+        return GObject.Internal.InstanceWrapper.WrapNullableHandle<Pango.Renderer>(ptr, ownsHandle);
     }
     
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Roslynator.CSharp.Refactorings.MakeTypeMoreSpecific", "RCS1206:Use specific exception type.", Justification = "Type provided to consumers")]

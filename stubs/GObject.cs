@@ -173,8 +173,9 @@ namespace GObject.Internal
 
 	public static class InstanceWrapper
 	{
+		/// <summary>As WrapNullableHandle, but its result is never null: a zero pointer throws.</summary>
 		public static T WrapHandle<T>(IntPtr handle, bool ownsHandle) where T : class, InstanceFactory
-			=> WrapNullableHandle<T>(handle, ownsHandle)!;
+			=> WrapNullableHandle<T>(handle, ownsHandle) ?? throw new ArgumentException("A zero pointer has no wrapper", nameof(handle));
 
 		/// <summary>
 		/// Zero gives null; a pointer with a live wrapper gives that wrapper; else T makes one.
