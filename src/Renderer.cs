@@ -317,8 +317,7 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     {
         // 0 means no alpha is set and the colour comes from the foreground attribute. It does not
         // mean fully transparent.
-        var gint = Pango.Internal.Renderer.GetAlpha(this.Handle.DangerousGetHandle(), part);
-        return gint;
+        return Pango.Internal.Renderer.GetAlpha(this.Handle.DangerousGetHandle(), part);
     }
     
     /// <summary>
@@ -331,11 +330,10 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     [GLib.Version("1.8")]
     public Pango.Color? GetColor(Pango.RenderPart part)
     {
-        var gint = Pango.Internal.Renderer.GetColor(this.Handle.DangerousGetHandle(), part);
+        var colorHandle = Pango.Internal.Renderer.GetColor(this.Handle.DangerousGetHandle(), part);
         // An invalid handle means the part has no colour set, which maps to null rather than to a
         // default colour.
-        var result = gint.IsInvalid ? null : new Pango.Color(gint.OwnedCopy());
-        return result;
+        return colorHandle.IsInvalid ? null : new Pango.Color(colorHandle.OwnedCopy());
     }
     
     /// <summary>
@@ -353,11 +351,10 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     [GLib.Version("1.20")]
     public Pango.Layout? GetLayout()
     {
-        var gint = Pango.Internal.Renderer.GetLayout(this.Handle.DangerousGetHandle());
+        var layoutPtr = Pango.Internal.Renderer.GetLayout(this.Handle.DangerousGetHandle());
         // false: the renderer keeps ownership of the layout, and this wrapper only references it.
         // A null pointer, meaning no layout is being rendered, gives null.
-        var returnNonNull = GObject.Internal.InstanceWrapper.WrapNullableHandle<Pango.Layout>(gint, false);
-        return returnNonNull;
+        return GObject.Internal.InstanceWrapper.WrapNullableHandle<Pango.Layout>(layoutPtr, false);
     }
     
     /// <summary>
@@ -375,10 +372,9 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     [GLib.Version("1.20")]
     public Pango.LayoutLine? GetLayoutLine()
     {
-        var gint = Pango.Internal.Renderer.GetLayoutLine(this.Handle.DangerousGetHandle());
+        var lineHandle = Pango.Internal.Renderer.GetLayoutLine(this.Handle.DangerousGetHandle());
         // Outside a draw callback, no line is being rendered and this returns null.
-        var returnNonNull = gint.IsInvalid ? null : new Pango.LayoutLine(gint.OwnedCopy());
-        return returnNonNull;
+        return lineHandle.IsInvalid ? null : new Pango.LayoutLine(lineHandle.OwnedCopy());
     }
     
     /// <summary>
@@ -391,10 +387,9 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     [GLib.Version("1.8")]
     public Pango.Matrix? GetMatrix()
     {
-        var gint = Pango.Internal.Renderer.GetMatrix(this.Handle.DangerousGetHandle());
+        var matrixHandle = Pango.Internal.Renderer.GetMatrix(this.Handle.DangerousGetHandle());
         // Null means no matrix is set. It does not mean an identity matrix.
-        var returnNonNull = gint.IsInvalid ? null : new Pango.Matrix(gint.OwnedCopy());
-        return returnNonNull;
+        return matrixHandle.IsInvalid ? null : new Pango.Matrix(matrixHandle.OwnedCopy());
     }
     
     /// <summary>
