@@ -20,10 +20,7 @@ namespace Pango;
 [GObject.HandleAttribute<Pango.Internal.FontsetSimpleHandle>]
 public class FontsetSimple : Fontset, GObject.GTypeProvider, GObject.InstanceFactory
 {
-    /// <summary>
-    /// The handle is cast to the base handle type so the Fontset constructor accepts it.
-    /// </summary>
-    protected internal FontsetSimple(Pango.Internal.FontsetSimpleHandle handle) : base((Pango.Internal.FontsetHandle)handle)
+    protected internal FontsetSimple(Pango.Internal.FontsetSimpleHandle handle) : base(handle)
     {
     }
 

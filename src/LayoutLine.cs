@@ -12,7 +12,7 @@ namespace Pango
 			Handle = handle;
 		}
 
-		public LayoutLine() : this((Pango.Internal.LayoutLineOwnedHandle)Pango.Internal.LayoutLineManagedHandle.Create()) { }
+		public LayoutLine() : this(Pango.Internal.LayoutLineManagedHandle.Create()) { }
 
 		/// <summary>
 		/// When ownsHandle is false the wrapper is built through FromUnowned, so it does not take
