@@ -1,7 +1,6 @@
 namespace Pango;
 
 /// <summary>
-/// ///&lt;summary&gt;
 /// A `PangoFontset` represents a set of `PangoFont` to use when rendering text.
 /// 
 /// This is the simplest representation of the abstract `PangoFontset` interface.
@@ -14,7 +13,6 @@ namespace Pango;
 /// 
 /// A #PangoFontsetSimple is error-prone, see pango_fontset_simple_new() for details.
 /// Use #PangoFontMap load_fontset() instead.
-/// &lt;/summary&gt;
 /// </summary>
 
 [GObject.HandleAttribute<Pango.Internal.FontsetSimpleHandle>]
@@ -92,7 +90,7 @@ public class FontsetSimple : Fontset, GObject.GTypeProvider, GObject.InstanceFac
 
     /// <summary>
     /// Creates a new #PangoFontsetSimple.
-    /// ///&lt;warning&gt;
+    /// &lt;warning&gt;
     /// #PangoFontsetSimple is not part of the Pango public API and no application
     /// should use it.
     /// 

@@ -1,7 +1,7 @@
 namespace Pango;
 
 /// <summary>
-/// The b<c>PangoRenderer</c> base class can be subclassed to implement custom
+/// The <c>PangoRenderer</c> base class can be subclassed to implement custom
 /// rendering mechanisms for pango layouts.
 /// 
 /// See also [type@Pango.CairoRenderer] for an example.
@@ -159,7 +159,7 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     /// 
     /// Since: 1.8
     /// </summary>
-    /// <param name="font">a b<c>PangoFont</c></param>
+    /// <param name="font">a <c>PangoFont</c></param>
     /// <param name="glyph">the glyph index of a single glyph</param>
     /// <param name="x">X coordinate of left edge of baseline of glyph</param>
     /// <param name="y">Y coordinate of left edge of baseline of glyph</param>
@@ -206,8 +206,8 @@ public class Renderer : GObject.Object, GObject.GTypeProvider, GObject.InstanceF
     /// 
     /// Since: 1.8
     /// </summary>
-    /// <param name="font">a b<c>PangoFont</c></param>
-    /// <param name="glyphs">a b<c>PangoGlyphString</c></param>
+    /// <param name="font">a <c>PangoFont</c></param>
+    /// <param name="glyphs">a <c>PangoGlyphString</c></param>
     /// <param name="x">X coordinate of left edge of baseline of glyph string</param>
     /// <param name="y">Y coordinate of left edge of baseline of glyph string</param>
     [GLib.Version("1.8")]
